@@ -72,7 +72,7 @@ namespace UnityEngine
     public class Transform : Component
     {
         public Vector3 localPosition;
-        public Quaternion localRotation = Quaternion.identity;
+        Quaternion localRotation = Quaternion.identity;
         internal readonly List<Transform> children = new List<Transform>();
         Transform parentTransform;
 
