@@ -31,7 +31,7 @@ public class AIAnimal : MonoBehaviour {
 		agent = GetComponent<NavMeshAgent> ();
 		playerOnSight = false;
 		// Clip names are stored in the component's own order; index 1 plays while roaming, 2 while
-		// the player is in sight, 3 on death, and a fifth clip overflows the array.
+		// the player is in sight, 3 on death.
 		getAnimationNames(GetComponent<Animation>());
 
 		waypoint = GameObject.FindGameObjectWithTag("wayPoint");
@@ -79,7 +79,7 @@ public class AIAnimal : MonoBehaviour {
 	}
 
 	private void getAnimationNames(Animation anim){
-		animationName = new string[4];
+		animationName = new string[Mathf.Max(4, anim.GetClipCount())];
 		int i = 0;
 		foreach(AnimationState state in anim){
 			animationName[i] = state.name;

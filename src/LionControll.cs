@@ -151,7 +151,7 @@ public class LionControll : MonoBehaviour {
                     LionSkin.GetComponent<Animation>().CrossFade("Lion_Run");
                     
                     // The looping run sound starts once per run; lionRun is cleared when forward
-                    // input drops to 0.5 or below.
+                    // input drops to 0.5 or below, or when a stop clears the sound.
                     if(lionRun == true)
                     {
                         return;
@@ -192,6 +192,7 @@ public class LionControll : MonoBehaviour {
                     LionSkin.GetComponent<Animation>().CrossFade("Lion_backWard");
 					lionaudiocontrol = GetComponent<GamePlay>().PlayerVehicle.GetComponent<lionAudioControl>();
 					lionaudiocontrol.lionAudioSource.clip = null;
+					lionRun = false;
                 }
             }
         }
@@ -352,6 +353,7 @@ public class LionControll : MonoBehaviour {
         LionSkin.GetComponent<Animation>().CrossFade("Lion_Idle");
         lionaudiocontrol = GetComponent<GamePlay>().PlayerVehicle.GetComponent<lionAudioControl>();
 		lionaudiocontrol.lionAudioSource.clip = null;
+		lionRun = false;
     }
     /// <summary>
     /// attacked blocks new strikes and animation changes for 0.6 s after each jump or strike.

@@ -52,6 +52,10 @@ public class HuntTests
         Play("wait 0.5");
         Assert.Equal(stopped, lion.position);
         Assert.True(Playing(Hunt.lion, "Lion_Idle"));
+
+        // running again after the stop starts the run sound again
+        Play("Move 0 1", "wait 0.1");
+        Assert.True(sound.isPlaying && sound.clip == sounds.lionSound_3);
     }
 
     [Fact]

@@ -85,6 +85,7 @@ namespace UnityEngine
         public void AddClip(string name, float length, bool loop) => states.Add(new AnimationState { name = name, length = length, loop = loop });
         public void Play() => Begin(states[0]);
         public void CrossFade(string animation) => Begin(states.First(s => s.name == animation));
+        public int GetClipCount() => states.Count;
         public bool IsPlaying(string name) => playing?.name == name && (playing.loop || Time.time - startTime < playing.length);
         public IEnumerator GetEnumerator() => states.GetEnumerator();
 

@@ -79,6 +79,7 @@ namespace UnityEngine
         public const float Deg2Rad = MathF.PI / 180, Rad2Deg = 180 / MathF.PI;
 
         public static float Abs(float f) => Math.Abs(f);
+        public static int Max(int a, int b) => Math.Max(a, b);
         public static float Clamp(float value, float min, float max) => Math.Clamp(value, min, max);
         public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp(t, 0, 1);
 
