@@ -45,7 +45,7 @@ public class AIAnimal : MonoBehaviour {
 	void Update () {
 		if(!playerOnSight && !dead){
 			if(agent.remainingDistance < 0.5f){
-				agent.SetDestination (waypoint.transform.GetChild (NextDest).transform.position);
+				agent.SetDestination (waypoint.transform.GetChild (NextDest).position);
 				// Waypoints are visited in child order and wrap, so with 3 children index 2 is
 				// followed by 0.
 				NextDest = ( NextDest + 1 ) % waypoint.transform.childCount;

@@ -1,4 +1,4 @@
- using UnityEngine;
+using UnityEngine;
 using System.Collections;
 using UnityEngine.EventSystems;
 
@@ -122,7 +122,7 @@ public class LionControll : MonoBehaviour {
         attacked = false;
 
         if (Lion == null) {
-            Lion = transform.parent.transform;
+            Lion = transform.parent;
         }
         
         LionSkin = Lion.FindChild("Lion");
@@ -232,7 +232,7 @@ public class LionControll : MonoBehaviour {
             velocity.y -= physSetting.downAccel;
             // Also reached while jump is held in the air, so falling speed grows by downAccel per
             // physics step.
-            moveSetting.jumpForwardVel = (moveSetting.jumpForwardVel > 0)?moveSetting.jumpForwardVel -= physSetting.downAccel:0;
+            moveSetting.jumpForwardVel = (moveSetting.jumpForwardVel > 0)?moveSetting.jumpForwardVel - physSetting.downAccel:0;
 
         }
     }
